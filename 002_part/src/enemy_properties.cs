@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the spawn id given through my_spawn_id.
+/// </summary>
+public class enemy_properties : MonoBehaviour
+{
+    int my_id;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    public void my_spawn_id(int id)
+    {
+        my_id = id;
+    }
+}
