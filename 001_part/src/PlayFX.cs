@@ -24,6 +24,14 @@ public class PlayFX : MonoBehaviour
 
     public AudioClip play_sound;
 
+    public AudioClip zoom_pressed_sound;
+
+    public AudioClip you_spotted;
+
+    public AudioClip head_shot;
+
+    public AudioClip scream_sound;
+
     public PlayFX()
     {
     }
@@ -97,6 +105,38 @@ public class PlayFX : MonoBehaviour
         if (GameManager1.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(player_killed[index], 1f);
+        }
+    }
+
+    public virtual void play_zoom_pressed_sound()
+    {
+        if (GameManager1.sound_volume > 0)
+        {
+            GetComponent<AudioSource>().PlayOneShot(zoom_pressed_sound, 0.3f);
+        }
+    }
+
+    public virtual void play_you_spotted()
+    {
+        if (GameManager1.sound_volume > 0)
+        {
+            GetComponent<AudioSource>().PlayOneShot(you_spotted, 1f);
+        }
+    }
+
+    public virtual void play_head_shot()
+    {
+        if (GameManager1.sound_volume > 0)
+        {
+            GetComponent<AudioSource>().PlayOneShot(head_shot, 1f);
+        }
+    }
+
+    public virtual void play_scream_sound()
+    {
+        if (GameManager1.sound_volume > 0)
+        {
+            GetComponent<AudioSource>().PlayOneShot(scream_sound, 1f);
         }
     }
 

@@ -219,13 +219,20 @@ public class enemy_controller : MonoBehaviour
         current_animation = animations[5];
     }
 
+    public void start_killing_player()
+    {
+        current_animation = animations[5];
+        anim.CrossFade(current_animation, 0.01f);
+        player.SendMessage("make_damage", 100.0f);
+    }
+
     void OnTriggerEnter(Collider other)
     {
         // something hits player bullet
         if (other.CompareTag("Bullet"))
         {
-            // A Damage component sets the amount. A bullet without one deals a flat 50.
-            Damage bllet_damage = other.gameObject.GetComponent<Damage>();
+            // A bullet_damage component sets the amount. A bullet without one deals a flat 50.
+            bullet_damage bllet_damage = other.gameObject.GetComponent<bullet_damage>();
             if(bllet_damage != null)
             {
                 health_value -= bllet_damage.Damage;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// A civilian wanders between points and idles. On a hit or start_action it hands control to
 /// enemy_attacking_static.
 /// </summary>
-public class enemy_movement_static : MonoBehaviour
+public class enemy_movement_static : MonoBehaviour, enemy_movement2
 {
     public Animator anim_controller;
     position_distributor normal_pos_distributor;
@@ -49,6 +49,8 @@ public class enemy_movement_static : MonoBehaviour
     void Start()
     {
         transform.LookAt(GameObject.FindGameObjectWithTag("Player").transform.position);
+        wandering_class_trans = GameObject.FindGameObjectWithTag("env").GetComponent<array_class_of_trans>();
+        request_for_next_pos();
 
     }
 

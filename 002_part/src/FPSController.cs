@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's body: the look values the gun reads and writes, view kicks, hiding the gun
+/// renderers, and the player's health, which loses the level at 0.
+/// </summary>
+public class FPSController : MonoBehaviour
+{
+    public CharacterMotor motor;
+    public Vector3 rotationDif;
+    public Vector3 direction;
+    public float sensitivityXMult = 1.0f;
+    public float sensitivityYMult = 1.0f;
+    public bool Noise;
+    public float health = 100.0f;
+
+    void Awake()
+    {
+        if (motor == null)
+        {
+            motor = GetComponent<CharacterMotor>();
+        }
+    }
+
+    public void HideGun(bool show)
+    {
+        foreach (Renderer part in GetComponentsInChildren<Renderer>())
+        {
+            part.enabled = show;
+        }
+    }
+
+    public void CameraForceRotation(Vector3 rotation)
+    {
+        transform.Rotate(rotation);
+    }
+
+    public void Stun(float power)
+    {
+        // A negative turn about x tilts the view up, one degree per unit of power.
+        transform.Rotate(-power, 0.0f, 0.0f);
+    }
+
+    public void make_damage(float damage)
+    {
+        health -= damage;
+        if (health <= 0)
+        {
+            GameObject.FindGameObjectWithTag("ingamegui").GetComponent<GameManager>().game_lost_called();
+        }
+    }
+}

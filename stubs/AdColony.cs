@@ -1,0 +1,101 @@
+// Plain stand-in for the AdColony SDK: it answers in the next engine frame, through its events.
+using System;
+using System.Collections.Generic;
+
+namespace AdColony
+{
+	public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
+
+	public class AppOptions
+	{
+		public string GdprConsentString;
+		public bool GdprRequired;
+		public AdOrientationType AdOrientation;
+	}
+
+	public class AdOptions
+	{
+		public bool ShowPrePopup;
+		public bool ShowPostPopup;
+	}
+
+	public class Zone
+	{
+		public string Identifier;
+	}
+
+	public class InterstitialAd
+	{
+		public string ZoneId;
+		internal bool used;
+	}
+
+	public static class Ads
+	{
+		static readonly List<string> zones = new List<string>();
+
+		public static string AppId { get; private set; }
+		public static AppOptions Options { get; private set; }
+		/// <summary>How many ads ShowAd has played.</summary>
+		public static int Shown { get; private set; }
+
+		public static event Action<List<Zone>> OnConfigurationCompleted;
+		public static event Action<InterstitialAd> OnRequestInterstitial;
+		public static event Action<string> OnRequestInterstitialFailedWithZone;
+		public static event Action<InterstitialAd> OnOpened;
+		public static event Action<InterstitialAd> OnClosed;
+		public static event Action<InterstitialAd> OnExpiring;
+		public static event Action<string, bool, string, int> OnRewardGranted;
+
+		public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
+		{
+			AppId = appId;
+			Options = appOptions;
+			zones.Clear();
+			zones.AddRange(zoneIds ?? new string[0]);
+			List<Zone> answer = zones.ConvertAll(id => new Zone { Identifier = id });
+			Later(() => OnConfigurationCompleted?.Invoke(answer));
+		}
+
+		/// <summary>Answers only for a zone given to Configure.</summary>
+		public static void RequestInterstitialAd(string zoneId, AdOptions adOptions)
+		{
+			if (zoneId == null || !zones.Contains(zoneId))
+				return;
+			InterstitialAd ad = new InterstitialAd { ZoneId = zoneId };
+			Later(() => OnRequestInterstitial?.Invoke(ad));
+		}
+
+		/// <summary>Plays an ad once; showing it again does nothing.</summary>
+		public static void ShowAd(InterstitialAd ad)
+		{
+			if (ad == null || ad.used)
+				return;
+			ad.used = true;
+			Shown++;
+			Later(() => OnOpened?.Invoke(ad));
+			Later(() => OnRewardGranted?.Invoke(ad.ZoneId, true, "reward", 1));
+			Later(() => OnClosed?.Invoke(ad));
+		}
+
+		public static void Reset()
+		{
+			zones.Clear();
+			AppId = null;
+			Options = null;
+			Shown = 0;
+			OnConfigurationCompleted = null;
+			OnRequestInterstitial = null;
+			OnRequestInterstitialFailedWithZone = null;
+			OnOpened = null;
+			OnClosed = null;
+			OnExpiring = null;
+			OnRewardGranted = null;
+		}
+
+		static void Later(Action answer)
+		{
+			UnityEngine.Engine.Later(answer);
+		}
+	}
+}
