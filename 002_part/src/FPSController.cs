@@ -14,6 +14,8 @@ public class FPSController : MonoBehaviour
     public bool Noise;
     public float health = 100.0f;
 
+    float kick;
+
     void Awake()
     {
         if (motor == null)
@@ -37,8 +39,15 @@ public class FPSController : MonoBehaviour
 
     public void Stun(float power)
     {
-        // A negative turn about x tilts the view up, one degree per unit of power.
-        transform.Rotate(-power, 0.0f, 0.0f);
+        // The kick lands on the next frame, after the shot's ray has been cast.
+        kick += power * 0.1f;
+    }
+
+    void Update()
+    {
+        // A negative turn about x tilts the view up.
+        transform.Rotate(-kick, 0.0f, 0.0f);
+        kick = 0.0f;
     }
 
     public void make_damage(float damage)
