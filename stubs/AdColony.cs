@@ -38,6 +38,10 @@ namespace AdColony
 		public static AppOptions Options { get; private set; }
 		/// <summary>How many ads ShowAd has played.</summary>
 		public static int Shown { get; private set; }
+		/// <summary>The zone ids requested, in order.</summary>
+		public static readonly List<string> Requested = new List<string>();
+		/// <summary>False: a request fails, as when the network has no ad to give.</summary>
+		public static bool fill = true;
 
 		public static event Action<List<Zone>> OnConfigurationCompleted;
 		public static event Action<InterstitialAd> OnRequestInterstitial;
@@ -47,12 +51,14 @@ namespace AdColony
 		public static event Action<InterstitialAd> OnExpiring;
 		public static event Action<string, bool, string, int> OnRewardGranted;
 
+		/// <summary>Answers with the zones given that have an id.</summary>
 		public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
 		{
 			AppId = appId;
 			Options = appOptions;
 			zones.Clear();
 			zones.AddRange(zoneIds ?? new string[0]);
+			zones.RemoveAll(string.IsNullOrEmpty);
 			List<Zone> answer = zones.ConvertAll(id => new Zone { Identifier = id });
 			Later(() => OnConfigurationCompleted?.Invoke(answer));
 		}
@@ -60,8 +66,10 @@ namespace AdColony
 		/// <summary>Answers only for a zone given to Configure.</summary>
 		public static void RequestInterstitialAd(string zoneId, AdOptions adOptions)
 		{
+			Requested.Add(zoneId);
 			if (zoneId == null || !zones.Contains(zoneId))
 				return;
+			if (!fill) { Later(() => OnRequestInterstitialFailedWithZone?.Invoke(zoneId)); return; }
 			InterstitialAd ad = new InterstitialAd { ZoneId = zoneId };
 			Later(() => OnRequestInterstitial?.Invoke(ad));
 		}
@@ -78,9 +86,18 @@ namespace AdColony
 			Later(() => OnClosed?.Invoke(ad));
 		}
 
+		/// <summary>Host side: an ad that was not shown expires, as the SDK reports after a while.</summary>
+		public static void Expire(InterstitialAd ad)
+		{
+			ad.used = true;
+			Later(() => OnExpiring?.Invoke(ad));
+		}
+
 		public static void Reset()
 		{
 			zones.Clear();
+			Requested.Clear();
+			fill = true;
 			AppId = null;
 			Options = null;
 			Shown = 0;

@@ -35,6 +35,7 @@ public class ad_colony_implementation : MonoBehaviour {
 		if (adcolonyAd2 != null)
 		{
 			AdColony.Ads.ShowAd(adcolonyAd2);
+			adcolonyAd2 = null;
 		}
 		else
 		{
@@ -61,6 +62,7 @@ public class ad_colony_implementation : MonoBehaviour {
 		if (adcolonyAd1 != null)
 		{
 			AdColony.Ads.ShowAd(adcolonyAd1);
+			adcolonyAd1 = null;
 		}
 		else
 		{
@@ -109,7 +111,6 @@ public class ad_colony_implementation : MonoBehaviour {
 
 		AdColony.Ads.Configure(adcolonyAppId, appOptions, zones);
 		
-		RequestAdcolonyAd();
 		RegisterForAdcolonyAdsCallbacks();
 	}
 
