@@ -80,7 +80,7 @@ public class enemy_controller : MonoBehaviour
         dest_script = GameObject.FindGameObjectWithTag("dest_pos").GetComponent<dest_positions>();
         // -1 means no id came through my_spawn_id. Random.Range(int, int) never returns its upper
         // bound, so the pick is 0 to Length-1.
-        if (my_pos_id == -1 || my_pos_id > dest_script.dest_pos.Length)
+        if (my_pos_id == -1 || my_pos_id >= dest_script.dest_pos.Length)
         {
             my_pos_id = Random.Range(0, dest_script.dest_pos.Length);
         }

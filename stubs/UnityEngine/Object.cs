@@ -131,9 +131,10 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
-        // Reaches public and private methods of every component, disabled ones too.
+        // Reaches public and private methods of every component, disabled ones too; an inactive object gets no message.
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!activeInHierarchy) return;
             bool received = false;
             foreach (Component c in components.ToList())
                 received |= Engine.Call(c, methodName, value);
