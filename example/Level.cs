@@ -209,6 +209,29 @@ public class Level
         return enemy;
     }
 
+    static readonly string[] soldier_clips = { "idle", "walk", "run", "aim", "fall", "fire", "blast", "start" };
+
+    /// <summary>A soldier run by enemy_controller, as a scene holds one; a paratrooper hangs without gravity.</summary>
+    public enemy_controller Soldier(float x, float z, bool para = false, string tag = "enemy_soldier")
+    {
+        GameObject s = Add("soldier_" + x, tag, x: x, z: z);
+        var e = s.AddComponent<enemy_controller>();
+        e.anim = s.AddComponent<Animation>();
+        foreach (string c in soldier_clips) e.anim.AddClip(Clip(c, 0.5f), c);
+        e.animations = soldier_clips;
+        var body = s.AddComponent<Rigidbody>();
+        body.isKinematic = e.is_paratrooper = para;
+        body.useGravity = !para;
+        if (para) e.parachute_obj = Add("parachute", parent: s, y: 3);
+        e.bullet_prefab = enemy_bullet;
+        e.bullet_fire_pos = Add("muzzle", parent: s, y: 1.4f).transform;
+        e.blood_prefab = blood;
+        e.blood_ins_pos = s.transform;
+        e.health_dis_contrl = Add("health_bar", parent: s, y: 2.5f);
+        e.health_dis_contrl.AddComponent<health_bar_controller>();
+        return e;
+    }
+
     /// <summary>Loads the level: every object wakes, and Start runs on the first frame.</summary>
     public Level Play()
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // Plays the engine's part for one level: builds it, runs it frame by frame, feeds the player's taps
-// and the gun animator's states, and prints what the game did.
+// and the animator states, and prints what the game did.
 using var server = new MoreGamesServer(new Dictionary<string, string>
 {
     ["/fg/fg_1.html"] = "https://play.google.com/store/apps/details?id=more.games.one",
@@ -12,8 +12,23 @@ using var server = new MoreGamesServer(new Dictionary<string, string>
 });
 WWW.proxy = server.proxy;
 
-Level level = Level.Build().Play();
-Level.Run(0.5f);
+Level level = Level.Build();
+enemy_controller para = level.Soldier(-8f, 45f, para: true, tag: "Enemy");
+level.Add("body", "body", para.gameObject, y: 1f).AddComponent<BoxCollider>().size = new Vector3(0.6f, 1f, 0.4f);
+level.Play();
+Level.Run(0.1f);
+Console.WriteLine($"paratrooper drops from {para.transform.position.y:F1} m");
+
+Animator civilian = level.civilian.GetComponent<Animator>();
+for (int point = 0; point < 2; point++)
+{
+    Level.RunUntil(() => civilian.GetFloat("mover_speed") < 0.11f && Vector3.Distance(level.civilian.transform.position, level.points[point].position) < 0.3f);
+    Console.WriteLine($"civilian idles at point {point}");
+    civilian.Play("idle_state");
+    Level.Run(0.1f);
+    civilian.Play("walk_state");
+    Level.Run(0.1f);
+}
 
 level.input.zoom_pressed();
 level.gun_animator.Play("scope");
@@ -37,9 +52,21 @@ Console.WriteLine($"interstitial shown by: Facebook {AudienceNetwork.Interstitia
 Level.RunUntil(() => server.requested.Count > 0 && links.more_games_link1.Contains("more.games"), 5f);
 Console.WriteLine($"more games link: {links.more_games_link1} (page {string.Join(", ", server.requested)})");
 
+Level.RunUntil(() => UnityEngine.Object.FindObjectOfType<enemy_bullet_mover>(), 10f);
+Console.WriteLine($"paratrooper landed at {para.transform.position.y:F1} m and fires, player health {level.fps.health}");
+
+level.Aim(para.transform.position + new Vector3(0f, 1f, 0f));
+level.input.shoot_pressed();
+Level.RunUntil(() => GameManager.soldier_killed > 1, 5f);
+var attacker = level.civilian.GetComponent<enemy_attacking_static>();
+Console.WriteLine($"body shot: paratrooper tag {para.tag}, kills {GameManager.soldier_killed}, music {level.gun.ingame_music.GetComponent<AudioSource>().clip}, civilian turned attacker: {attacker.enabled}");
+float health = level.fps.health;
+Level.Run(4f);
+Console.WriteLine($"civilian fires: player health {health} -> {level.fps.health}");
+
 level.gun_animator.Play("idle");
 level.Aim(new Vector3(0f, 30f, 60f));
-Level.Run(2f);
+Level.Run(1f);
 level.input.shoot_pressed();
 Level.Run(0.1f);
 Console.WriteLine($"miss: GUI mode {level.gui.Mode} (2 is lost), target escaped {level.gui.is_target_escaped}");

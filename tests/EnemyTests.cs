@@ -5,29 +5,6 @@ using Xunit;
 
 public class EnemyTests
 {
-    static readonly string[] clips = { "idle", "walk", "run", "aim", "fall", "fire", "blast", "start" };
-
-    // A soldier as a scene holds one; a paratrooper hangs without gravity.
-    static enemy_controller Soldier(Level level, float x, float z, bool para = false)
-    {
-        GameObject s = level.Add("soldier_" + x, "enemy_soldier", x: x, z: z);
-        var e = s.AddComponent<enemy_controller>();
-        e.anim = s.AddComponent<Animation>();
-        foreach (string c in clips) e.anim.AddClip(new AnimationClip { name = c, length = 0.5f }, c);
-        e.animations = clips;
-        var body = s.AddComponent<Rigidbody>();
-        body.isKinematic = e.is_paratrooper = para;
-        body.useGravity = !para;
-        if (para) e.parachute_obj = level.Add("parachute", parent: s, y: 3);
-        e.bullet_prefab = level.enemy_bullet;
-        e.bullet_fire_pos = level.Add("muzzle", parent: s, y: 1.4f).transform;
-        e.blood_prefab = level.blood;
-        e.blood_ins_pos = s.transform;
-        e.health_dis_contrl = level.Add("health_bar", parent: s, y: 2.5f);
-        e.health_dis_contrl.AddComponent<health_bar_controller>();
-        return e;
-    }
-
     static Level Build()
     {
         Level level = Level.Build();
@@ -69,7 +46,7 @@ public class EnemyTests
     public void Alarmed_soldier_fires_at_the_camera_and_every_fifth_bullet_at_the_player()
     {
         Level level = Build();
-        Soldier(level, 10, 50);
+        level.Soldier(10, 50);
         level.civilian.tag = "Untagged";
         Play(level);
         Assert.Empty(Bullets());
@@ -89,7 +66,7 @@ public class EnemyTests
     public void Paratrooper_drops_to_his_landing_point_then_fires()
     {
         Level level = Build();
-        enemy_controller para = Soldier(level, 10, 40, para: true);
+        enemy_controller para = level.Soldier(10, 40, para: true);
         Play(level);
         Assert.True(para.transform.position.y > 40f);
         para.start_shooting();
@@ -102,7 +79,7 @@ public class EnemyTests
     public void Bullet_trigger_takes_its_damage_and_a_big_hit_blasts_the_soldiers_near_by()
     {
         Level level = Build();
-        enemy_controller a = Soldier(level, 10, 50), near = Soldier(level, 20, 50), far = Soldier(level, 30, 50);
+        enemy_controller a = level.Soldier(10, 50), near = level.Soldier(20, 50), far = level.Soldier(30, 50);
         Play(level);
         var plain = new GameObject("bullet") { tag = "Bullet" };
         a.SendMessage("OnTriggerEnter", plain.AddComponent<BoxCollider>());
@@ -122,7 +99,7 @@ public class EnemyTests
     public void Damage_calls_kill_once_and_the_body_goes_after_4_s()
     {
         Level level = Build();
-        enemy_controller a = Soldier(level, 10, 50), b = Soldier(level, 20, 50), para = Soldier(level, -10, 40, para: true);
+        enemy_controller a = level.Soldier(10, 50), b = level.Soldier(20, 50), para = level.Soldier(-10, 40, para: true);
         para.air_strike_explosion = Level.Prefab("explosion");
         para.air_strike_explosion.tag = "explosion";
         Play(level);
@@ -243,7 +220,7 @@ public class EnemyTests
     public void Scripted_kill_turns_the_player_slows_time_and_kills_him_after_the_fade_and_then_nothing_fires()
     {
         Level level = Build();
-        enemy_controller e = Soldier(level, 10, 50);
+        enemy_controller e = level.Soldier(10, 50);
         GameObject fade = level.Add("kill_fade", parent: level.gui.gameObject);
         fade.AddComponent<UnityEngine.UI.Image>();
         fade.AddComponent<curve_fadeout_image>().duration = 0.5f;
@@ -318,7 +295,7 @@ public class EnemyTests
     public void Spawn_ids_pick_the_soldier_post_and_the_civilian_path()
     {
         Level level = Build();
-        enemy_controller[] s = { Soldier(level, 10, 50), Soldier(level, 20, 50) };
+        enemy_controller[] s = { level.Soldier(10, 50), level.Soldier(20, 50) };
         s[0].gameObject.AddComponent<enemy_properties>();
         Transform path = level.Add("path_1", x: 20, z: 20).transform;
         var paths = level.start_pos.GetComponent<array_class_of_trans>();
