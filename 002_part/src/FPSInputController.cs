@@ -53,7 +53,7 @@ public class FPSInputController : MonoBehaviour
 		if(zoom_slider.value>=0.05f && !called){
 			GameObject.FindGameObjectWithTag("fade").SendMessage("fade_in");
 			called=true;
-		}else if(zoom_slider.value<=0.05f && called){
+		}else if(zoom_slider.value<0.05f && called){
 			GameObject.FindGameObjectWithTag("fade").SendMessage("fade_in");
 			called=false;
 		}

@@ -163,6 +163,7 @@ public class Gun : MonoBehaviour {
 			clip_size_bullets=1;//limited bullets;
 			AmmoIn=1;//limited bullets;
 			AmmoPack=4;//default 4 for level
+			GameObject.FindGameObjectWithTag("ingamegui").SendMessage("update_rocket_value",AmmoPack);
 		}
 
 		screen_width_mid= Screen.width / 2;
@@ -198,7 +199,7 @@ public class Gun : MonoBehaviour {
 	{
 		zoom_btn.SetActive(true);
 		shoot_btn.SetActive(true);
-		if(is_rocket_launcher){
+		if(is_rocket_launcher && gui_script!=null){
 			gui_script.SendMessage("update_rocket_value",AmmoPack);
 		}
 		
@@ -367,7 +368,7 @@ public class Gun : MonoBehaviour {
 		    	   }}}
 
 
-		if(zoom_pressed && hide)
+		if(zoom_pressed)
 		{
 			// Reaching "idle" again closes the scope panel and re-arms zoom_pressed and once for
 			// the next scope.
@@ -410,8 +411,8 @@ public class Gun : MonoBehaviour {
 		{
 		case 0:
 			//Fire
-			GetComponent<Animation>().clip=GetComponent<Animation>()[ShootPose].clip;	//Assign Clip
-			GetComponent<Animation>().CrossFade(ShootPose,1.0f,PlayMode.StopAll);
+			GetComponent<Animation>().clip=GetComponent<Animation>()[IdlePose].clip;	//Assign Clip
+			GetComponent<Animation>().CrossFade(IdlePose,1.0f,PlayMode.StopAll);
 			// An empty chamber chambers from a spare Clip through the bolt state if one remains,
 			// and reloads otherwise.
 			if(AmmoIn<=0)	//Check Ammo In
