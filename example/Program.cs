@@ -15,6 +15,8 @@ WWW.proxy = server.proxy;
 Level level = Level.Build();
 enemy_controller para = level.Soldier(-8f, 45f, para: true, tag: "Enemy");
 level.Add("body", "body", para.gameObject, y: 1f).AddComponent<BoxCollider>().size = new Vector3(0.6f, 1f, 0.4f);
+// The Facebook network has no ad to give, so the interstitial rotation passes on from it.
+AudienceNetwork.InterstitialAd.fill = false;
 level.Play();
 Level.Run(0.1f);
 Console.WriteLine($"paratrooper drops from {para.transform.position.y:F1} m");
@@ -42,6 +44,8 @@ Console.WriteLine($"soldier identified: {identity.identified_or_not()}");
 level.input.shoot_pressed();
 Level.RunUntil(() => GameManager.soldier_killed > 0, 5f);
 Console.WriteLine($"head shot: kills {GameManager.soldier_killed}, head shots {GameManager.head_shot_count}, soldier tag {level.soldier.tag}, GUI mode {level.gui.Mode}");
+Level.Run(1f);
+Console.WriteLine($"shot cycle: rounds in the chamber {level.gun.AmmoIn}, zoom and shoot buttons back after the bolt: {level.shoot_btn.activeSelf}");
 
 level.ads_script.yes_consent(1);
 Level.Run(0.1f);

@@ -53,8 +53,8 @@ public class unity_ads_calling : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The test-mode ad that start_ad_dev asks for. It switches Unity Ads to test mode for the rest
-	/// of the session. It is not part of a rotation, so with no ad ready it only loads one.
+	/// The test-mode ad that start_ad_dev asks for. It switches Unity Ads to test mode for as long
+	/// as the game runs. It is not part of a rotation, so with no ad ready it only loads one.
 	/// </summary>
 	public void show_untiy_ad_dev()
 	{
