@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace AdColony
 {
-	public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
+	public enum AdOrientationType { AdColonyOrientationAll }
 
 	public class AppOptions
 	{
@@ -34,7 +34,6 @@ namespace AdColony
 	{
 		static readonly List<string> zones = new List<string>();
 
-		public static string AppId { get; private set; }
 		public static AppOptions Options { get; private set; }
 		/// <summary>How many ads ShowAd has played.</summary>
 		public static int Shown { get; private set; }
@@ -54,7 +53,6 @@ namespace AdColony
 		/// <summary>Answers with the zones given that have an id.</summary>
 		public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
 		{
-			AppId = appId;
 			Options = appOptions;
 			zones.Clear();
 			zones.AddRange(zoneIds ?? new string[0]);
@@ -98,7 +96,6 @@ namespace AdColony
 			zones.Clear();
 			Requested.Clear();
 			fill = true;
-			AppId = null;
 			Options = null;
 			Shown = 0;
 			OnConfigurationCompleted = null;

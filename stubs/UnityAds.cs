@@ -20,7 +20,6 @@ namespace UnityEngine.Advertisements
 		/// <summary>False: loading finds no ad, as when the network has none to give.</summary>
 		public static bool fill = true;
 		public static int shown;
-		public static int shownInTestMode;
 
 		/// <summary>A later call switches the test mode.</summary>
 		public static void Initialize(string gameId, bool testMode = false)
@@ -42,11 +41,7 @@ namespace UnityEngine.Advertisements
 		{
 			bool played = loaded.Remove(placementId);
 			if (played)
-			{
 				shown++;
-				if (testMode)
-					shownInTestMode++;
-			}
 			options?.resultCallback?.Invoke(played ? ShowResult.Finished : ShowResult.Failed);
 		}
 
@@ -57,7 +52,6 @@ namespace UnityEngine.Advertisements
 			testMode = false;
 			fill = true;
 			shown = 0;
-			shownInTestMode = 0;
 		}
 	}
 }
