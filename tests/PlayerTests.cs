@@ -70,6 +70,15 @@ public class PlayerTests : IDisposable
     }
 
     [Fact]
+    public void Shot_after_the_last_soldier_falls_still_fires()
+    {
+        Gun gun = Play();
+        foreach (GameObject soldier in GameObject.FindGameObjectsWithTag("enemy_soldier")) soldier.tag = "dead_soldier";
+        gun.Shoot();
+        Assert.Equal(new[] { 4 }, rounds.told);
+    }
+
+    [Fact]
     public void Empty_chamber_bolts_from_the_clip_and_an_empty_clip_reloads()
     {
         Gun gun = Play(l => l.data.ist_clip_size = 2);

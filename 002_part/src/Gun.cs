@@ -488,6 +488,7 @@ public class Gun : MonoBehaviour {
 			if(!Gun.Zooming){
 				Gun.Zooming=!Gun.Zooming;
 				Zoom();}
+			else{Gun.Zooming=!Gun.Zooming;}
 			
 			zoom_btn.SetActive(false);
 			shoot_btn.SetActive(false);
@@ -651,15 +652,15 @@ public class Gun : MonoBehaviour {
 	//==========================================
 	public void Shoot() {	//===========================for shooting bullet..........................
 
-				// This runs on every call, before the Active and readiness checks. It requires at
-				// least one object tagged enemy_soldier and acts only on the first one found.
-				if (GameObject.FindGameObjectWithTag ("enemy_soldier").GetComponent<move_toward> () != null)
+				// This runs on every call, before the Active and readiness checks. It acts only on
+				// the first object tagged enemy_soldier, if one is left.
+				if (GameObject.FindGameObjectWithTag ("enemy_soldier")!=null && GameObject.FindGameObjectWithTag ("enemy_soldier").GetComponent<move_toward> () != null)
 				{
 					GameObject.FindGameObjectWithTag ("enemy_soldier").GetComponent<Animator> ().enabled = false;
 					GameObject.FindGameObjectWithTag ("enemy_soldier").GetComponent<move_toward>().enabled=false;
 				}
 
-				if(GameObject.FindGameObjectWithTag("enemy_soldier").GetComponent<gentle_man_walk>()!=null){
+				if(GameObject.FindGameObjectWithTag("enemy_soldier")!=null && GameObject.FindGameObjectWithTag("enemy_soldier").GetComponent<gentle_man_walk>()!=null){
 					GameObject.FindGameObjectWithTag ("enemy_soldier").GetComponent<Animator> ().enabled = false;
 				    GameObject.FindGameObjectWithTag ("enemy_soldier").GetComponent<gentle_man_walk>().enabled=false;
 				}

@@ -30,7 +30,8 @@ public class remote_more_games : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Picks the URL prefix for the chosen account. fetch_new_url appends 1 to 3 and ".html".
+		// Picks the URL prefix for the chosen account. fetch_new_url appends 1 to 3 and ".html",
+		// except to the store pages of sfg and ffsg.
 		// Example: fighting_games with i=2 fetches ".../fg/fg_2.html".
 		if(account_name_is==account_is.Best_shooting_games)
 		{
@@ -165,7 +166,7 @@ public class remote_more_games : MonoBehaviour {
 	{
 		WWW www=new WWW(serverUrl);
 
-		StartCoroutine(WaitForRequest(www));
+		StartCoroutine("WaitForRequest",www);
 	}
 
 	IEnumerator WaitForRequest( WWW www) 
@@ -183,6 +184,7 @@ public class remote_more_games : MonoBehaviour {
 				links.more_games_link1=link;
 			}
 		}
+		www.Dispose();
 	}
 
 	/// <summary>
@@ -203,6 +205,12 @@ public class remote_more_games : MonoBehaviour {
 		// Only Android fetches. Other platforms keep the links set by links.
 		if(Application.platform==RuntimePlatform.Android)
 		{
+			// sfg and ffsg name their store page itself, so it is the link and no page is fetched.
+			if(account_name_is==account_is.sfg || account_name_is==account_is.ffsg)
+			{
+				links.more_games_link1=account_string;
+				return;
+			}
 			// The integer maximum is exclusive, so i is 1, 2 or 3.
 			int i=Random.Range(1,4);
 			string temp=account_string+ i.ToString()+".html";

@@ -72,16 +72,17 @@ namespace UnityEngine
     }
 
     /// <summary>A real download over HTTP; <see cref="proxy"/> can route every download through another address.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public static string proxy;
         readonly Task<string> download;
+        readonly HttpClient client;
 
         public WWW(string url)
         {
             var handler = new HttpClientHandler();
             if (proxy != null) { handler.Proxy = new WebProxy(proxy); handler.UseProxy = true; }
-            var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+            client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
             download = Task.Run(async () =>
             {
                 using (client) { HttpResponseMessage r = await client.GetAsync(url); r.EnsureSuccessStatusCode(); return await r.Content.ReadAsStringAsync(); }
@@ -91,6 +92,7 @@ namespace UnityEngine
         public bool isDone => download.IsCompleted;
         public string error => download.IsFaulted ? download.Exception.GetBaseException().Message : null;
         public string text => download.IsCompletedSuccessfully ? download.Result : null;
+        public void Dispose() => client.Dispose();
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
