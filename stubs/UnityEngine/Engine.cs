@@ -95,13 +95,17 @@ namespace UnityEngine
             return methods[(type, name, args)] = m;
         }
 
+        // The method a message or a named coroutine reaches: one that takes the value, else one that takes none.
+        internal static MethodInfo Receiver(Type type, string name) => Method(type, name, 1) ?? Method(type, name, 0);
+        internal static object Invoke(MethodInfo m, Component target, object value) => m.Invoke(target, m.GetParameters().Length == 1 ? new[] { value } : null);
+
         /// <summary>Calls a method by name as Unity does for messages; an exception is logged and the frame goes on.</summary>
         internal static bool Call(Component target, string name, object value = null)
         {
-            MethodInfo m = Method(target.GetType(), name, 1) ?? Method(target.GetType(), name, 0);
+            MethodInfo m = Receiver(target.GetType(), name);
             if (m == null || target.destroyed) return m != null;
             object result = null;
-            Guard(() => result = m.Invoke(target, m.GetParameters().Length == 1 ? new[] { value } : null));
+            Guard(() => result = Invoke(m, target, value));
             if (result is IEnumerator routine && target is MonoBehaviour mb) StartCoroutine(mb, routine, name);
             return true;
         }

@@ -213,11 +213,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            MethodInfo m = Engine.Method(GetType(), methodName, 1) ?? Engine.Method(GetType(), methodName, 0);
-            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
-        }
+        public Coroutine StartCoroutine(string methodName, object value = null) =>
+            Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(Engine.Receiver(GetType(), methodName), this, value), methodName);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
         public void Invoke(string methodName, float time) => Engine.Schedule(Time.time + time, this, () => Engine.Call(this, methodName));
