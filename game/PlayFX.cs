@@ -42,7 +42,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void Click()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             // Interface sounds play at 0.3 scale, quieter than the game calls at 1.
             GetComponent<AudioSource>().PlayOneShot(click, 0.3f);
@@ -51,7 +51,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_btn_pressed()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(play_sound, 0.3f);
         }
@@ -59,7 +59,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_air_strike_sound()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(air_strike_sound, 1f);
         }
@@ -67,7 +67,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_request_air_strike()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(request_air_strike, 1f);
         }
@@ -75,7 +75,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_open_fire_sound()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(open_fire, 1f);
         }
@@ -83,7 +83,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_mission_accomplish_sound()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(mission_accomplish, 1f);
         }
@@ -91,7 +91,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_under_heavy_fire()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(under_heavy_fire, 1f);
         }
@@ -102,7 +102,7 @@ public class PlayFX : MonoBehaviour
         // Integer Range excludes the upper bound, so three clips give index 0 to 2. The array
         // needs at least one clip.
         int index = UnityEngine.Random.Range(0, player_killed.Length);
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(player_killed[index], 1f);
         }
@@ -110,7 +110,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_zoom_pressed_sound()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(zoom_pressed_sound, 0.3f);
         }
@@ -118,7 +118,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_you_spotted()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(you_spotted, 1f);
         }
@@ -126,7 +126,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_head_shot()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(head_shot, 1f);
         }
@@ -134,7 +134,7 @@ public class PlayFX : MonoBehaviour
 
     public virtual void play_scream_sound()
     {
-        if (GameManager1.sound_volume > 0)
+        if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(scream_sound, 1f);
         }

@@ -13,13 +13,13 @@ public class PlayerTests : IDisposable
         void set_bullet_active(int left) => told.Add(left);
     }
 
-    readonly int sound_volume = GameManager1.sound_volume, level_no = GameManager.level_no;
+    readonly int sound_volume = GameManager.sound_volume, level_no = GameManager.level_no;
     Level level;
     Rounds rounds;
 
     public void Dispose()
     {
-        (GameManager1.sound_volume, GameManager.level_no, Gun.IndexZoom) = (sound_volume, level_no, 0);
+        (GameManager.sound_volume, GameManager.level_no, Gun.IndexZoom) = (sound_volume, level_no, 0);
         Gun.Zooming = Gun.flag_alarmed = golden_effect_controller.is_golden_bullet = false;
     }
 
@@ -294,7 +294,7 @@ public class PlayerTests : IDisposable
             "play_zoom_pressed_sound zoom_pressed_sound 0.3", "play_you_spotted you_spotted 1",
             "play_head_shot head_shot 1", "play_scream_sound scream_sound 1",
         };
-        for (GameManager1.sound_volume = 0; GameManager1.sound_volume < 2; GameManager1.sound_volume++)
+        for (GameManager.sound_volume = 0; GameManager.sound_volume < 2; GameManager.sound_volume++)
             foreach (string call in calls) fx.SendMessage(call.Split(' ')[0]);
         Assert.Equal(calls.Select(c => c.Substring(c.IndexOf(' ') + 1)), played.Select(p => FormattableString.Invariant($"{p.clip.name} {p.volume}")));
         played.Clear();
