@@ -1,11 +1,9 @@
-using System;
 using UnityEngine;
 
 /// <summary>
 /// Needs an AudioSource on the same GameObject, looked up again on each call. Volume only turns
 /// sound on or off; each clip's loudness is fixed per call and not scaled by sound_volume.
 /// </summary>
-[Serializable]
 public class PlayFX : MonoBehaviour
 {
     public AudioClip click;
@@ -32,15 +30,11 @@ public class PlayFX : MonoBehaviour
 
     public AudioClip scream_sound;
 
-    public PlayFX()
+    public void Start()
     {
     }
 
-    public virtual void Start()
-    {
-    }
-
-    public virtual void Click()
+    public void Click()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -49,7 +43,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_btn_pressed()
+    public void play_btn_pressed()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -57,7 +51,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_air_strike_sound()
+    public void play_air_strike_sound()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -65,7 +59,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_request_air_strike()
+    public void play_request_air_strike()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -73,7 +67,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_open_fire_sound()
+    public void play_open_fire_sound()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -81,7 +75,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_mission_accomplish_sound()
+    public void play_mission_accomplish_sound()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -89,7 +83,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_under_heavy_fire()
+    public void play_under_heavy_fire()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -97,7 +91,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_player_killed_sound()
+    public void play_player_killed_sound()
     {
         // Integer Range excludes the upper bound, so three clips give index 0 to 2. The array
         // needs at least one clip.
@@ -108,7 +102,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_zoom_pressed_sound()
+    public void play_zoom_pressed_sound()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -116,7 +110,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_you_spotted()
+    public void play_you_spotted()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -124,7 +118,7 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_head_shot()
+    public void play_head_shot()
     {
         if (GameManager.sound_volume > 0)
         {
@@ -132,15 +126,11 @@ public class PlayFX : MonoBehaviour
         }
     }
 
-    public virtual void play_scream_sound()
+    public void play_scream_sound()
     {
         if (GameManager.sound_volume > 0)
         {
             GetComponent<AudioSource>().PlayOneShot(scream_sound, 1f);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }
