@@ -129,7 +129,7 @@ public class Gun : MonoBehaviour {
 			audiosource=GetComponent<AudioSource>();
 		}
 		
-		if(NormalCamera){fovTemp=NormalCamera.GetComponent<Camera>().fieldOfView;}
+		if(NormalCamera){fovTemp=NormalCamera.fieldOfView;}
 
 		if(AmmoIn>1)
 		{AmmoIn=1;}
@@ -214,7 +214,7 @@ public class Gun : MonoBehaviour {
 
 		IndexZoom=0;
 		if(NormalCamera){
-			NormalCamera.GetComponent<Camera>().fieldOfView=fovTemp;}
+			NormalCamera.fieldOfView=fovTemp;}
 	}
 	
 	void FixedUpdate () {
@@ -326,7 +326,7 @@ public class Gun : MonoBehaviour {
 
 		if(HideGunWhileZooming)
 		{
-			if(FPSmotor && NormalCamera.GetComponent<Camera>().enabled){
+			if(FPSmotor && NormalCamera.enabled){
 			
 			// hide flips once per scope transition, so HideGun is called once per transition
 			// rather than every frame.
@@ -450,7 +450,7 @@ public class Gun : MonoBehaviour {
 			if(GetComponent<Animation>()[BoltPose].normalizedTime>BoltTime)	//Check when can spawn shell
 				if(Shell && ShellSpawn && !boltout)	//Check Shell Ready
 			{
-			var copyshell =(GameObject) Instantiate(Shell, ShellSpawn.position, ShellSpawn.rotation);	//Spamw shell
+			var copyshell=Instantiate(Shell, ShellSpawn.position, ShellSpawn.rotation);	//Spawn shell
 			copyshell.GetComponent<Rigidbody>().AddForce(ShellSpawn.transform.right*2);
 			copyshell.GetComponent<Rigidbody>().AddTorque(UnityEngine.Random.rotation.eulerAngles*10);
 			Destroy(copyshell, 5);	//Destroy Shell
@@ -542,8 +542,7 @@ public class Gun : MonoBehaviour {
 					  //rocket launcher part
 					  if(is_rocket_launcher){
 					  	// The rocket HUD shows the pack left after this refill.
-					  	int magazine=AmmoPack;
-					  	GameObject.FindGameObjectWithTag("ingamegui").SendMessage("update_rocket_value",magazine);
+					  	GameObject.FindGameObjectWithTag("ingamegui").SendMessage("update_rocket_value",AmmoPack);
 					  }
 
 				 	}
@@ -582,7 +581,7 @@ public class Gun : MonoBehaviour {
 		else{
 			// Closes a tenth of the gap to fovTemp each frame, so 30 toward 60 goes 33, then 35.7,
 			// and so on.
-			NormalCamera.GetComponent<Camera>().fieldOfView+=(fovTemp-NormalCamera.GetComponent<Camera>().fieldOfView)/10;
+			NormalCamera.fieldOfView+=(fovTemp-NormalCamera.fieldOfView)/10;
 		}
 
         //=================================gun sound speed========================
@@ -687,20 +686,18 @@ public class Gun : MonoBehaviour {
 				r=Camera.main.ScreenPointToRay(new Vector3(screen_width_mid, screen_height_mid, 0));
 				
 				RaycastHit rayhit;
-				GameObject gameoffhit;
+				GameObject gameObjectHit;
 				if(Physics.Raycast(r.origin, r.direction*1000, out rayhit,1500f, mask))	{
-						hitPos=rayhit.point;	gameoffhit=rayhit.transform.gameObject;	Transform hitPart=rayhit.transform;
+						hitPos=rayhit.point;	gameObjectHit=rayhit.transform.gameObject;	Transform hitPart=rayhit.transform;
 					}
-				else gameoffhit=null;
-					if(gameoffhit!=null)	//Check Enemy Or Not
+				else gameObjectHit=null;
+					if(gameObjectHit!=null)	//Check Enemy Or Not
 					{
-				bool isActive=false;
-				float num=0;
 
 
 						 // Headshots always bump GameManager's count. This class's static count
 						 // rises only when head_shot_obj is assigned.
-						 if(gameoffhit.tag=="head")	{//Enemy Killed
+						 if(gameObjectHit.tag=="head")	{//Enemy Killed
 
 						GameManager.head_shot_count++;
 
@@ -712,14 +709,14 @@ public class Gun : MonoBehaviour {
 								Debug.Log("head shot blip is missing");
 							}
 
-						GameObject gb_clone=(GameObject)Instantiate(golden_bullet_obj,golden_bullet_pos.position,Quaternion.identity);
+						GameObject gb_clone=Instantiate(golden_bullet_obj,golden_bullet_pos.position,Quaternion.identity);
 						gb_clone.SendMessage("set_final_target",rayhit.point);
-						gb_clone.SendMessage("set_final_gb",gameoffhit);
+						gb_clone.SendMessage("set_final_gb",gameObjectHit);
                         cons_bullet_miss=0;
 
 					}
 
-					else if(gameoffhit.tag=="blocker" || gameoffhit.tag=="hostage"){
+					else if(gameObjectHit.tag=="blocker" || gameObjectHit.tag=="hostage"){
 
 						if(GameObject.FindGameObjectWithTag ("hostage")!=null)
 						{GameObject.FindGameObjectWithTag ("hostage").GetComponent<Animator>().SetBool ("died",true);}
@@ -740,13 +737,13 @@ public class Gun : MonoBehaviour {
 						cons_bullet_miss++;
 					}
 					
-                  else if(gameoffhit.tag=="civilions" || gameoffhit.tag=="public")
+                  else if(gameObjectHit.tag=="civilions" || gameObjectHit.tag=="public")
 					{
 						
 						if(GameObject.FindGameObjectWithTag ("hostage")!=null)
 						{GameObject.FindGameObjectWithTag ("hostage").GetComponent<Animator>().SetBool ("died",true);}
 
-						gameoffhit.transform.SendMessage("died_actions");
+						gameObjectHit.transform.SendMessage("died_actions");
 
 						civilions=GameObject.FindGameObjectsWithTag("civilions");
 						foreach (GameObject ci in civilions)
@@ -780,8 +777,8 @@ public class Gun : MonoBehaviour {
 							// A golden bullet needs bullet_manager's approval and one of the three
 							// enemy tags. The first one per level alarms all enemies through
 							// flag_alarmed.
-							if(bullet_manager.Instance.should_golden_bullet(gameoffhit)
-								&& (gameoffhit.tag=="Enemy" || gameoffhit.tag=="enemy_soldier" || gameoffhit.tag=="body"))
+							if(bullet_manager.Instance.should_golden_bullet(gameObjectHit)
+								&& (gameObjectHit.tag=="Enemy" || gameObjectHit.tag=="enemy_soldier" || gameObjectHit.tag=="body"))
 								{
 
 									GameObject[] all_enemies_finder=GameObject.FindGameObjectsWithTag("enemy_soldier");
@@ -794,9 +791,9 @@ public class Gun : MonoBehaviour {
 										}
 									}
 
-									GameObject gb_clone=(GameObject)Instantiate(golden_bullet_obj,golden_bullet_pos.position,Quaternion.identity);
+									GameObject gb_clone=Instantiate(golden_bullet_obj,golden_bullet_pos.position,Quaternion.identity);
 									gb_clone.SendMessage("set_final_target",rayhit.point);
-									gb_clone.SendMessage("set_final_gb",gameoffhit);
+									gb_clone.SendMessage("set_final_gb",gameObjectHit);
 									if(!flag_alarmed)
 										{flag_alarmed=true;
 										alarm_enemies();
@@ -805,8 +802,8 @@ public class Gun : MonoBehaviour {
 									
 								}
 
-						else if(gameoffhit.tag=="explosion_barrel"){
-							gameoffhit.SendMessage("explode_barrel");
+						else if(gameObjectHit.tag=="explosion_barrel"){
+							gameObjectHit.SendMessage("explode_barrel");
 
 
 						}
@@ -921,7 +918,7 @@ public class Gun : MonoBehaviour {
 					}else{
 
 						if(Shell && ShellSpawn){
-						var copyshell =(GameObject) Instantiate(Shell, ShellSpawn.position, ShellSpawn.rotation);	//Spamw shell
+						var copyshell=Instantiate(Shell, ShellSpawn.position, ShellSpawn.rotation);	//Spawn shell
 						copyshell.GetComponent<Rigidbody>().AddForce(ShellSpawn.transform.right*2);
 						copyshell.GetComponent<Rigidbody>().AddTorque(UnityEngine.Random.rotation.eulerAngles*10);
 							Destroy(copyshell, 5);}
