@@ -99,8 +99,7 @@ public class enemy_controller : MonoBehaviour
         gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
 
 
-        int level = GameManager.level_no;
-        if(level <= 9)
+        if(GameManager.level_no <= 9)
         {
             if(arrow_ptr != null)
             {
@@ -232,14 +231,14 @@ public class enemy_controller : MonoBehaviour
         if (other.CompareTag("Bullet"))
         {
             // A bullet_damage component sets the amount. A bullet without one deals a flat 50.
-            bullet_damage bllet_damage = other.gameObject.GetComponent<bullet_damage>();
-            if(bllet_damage != null)
+            bullet_damage bullet_damage_script = other.gameObject.GetComponent<bullet_damage>();
+            if(bullet_damage_script != null)
             {
-                health_value -= bllet_damage.Damage;
+                health_value -= bullet_damage_script.Damage;
                 health_dis_contrl.SendMessage("change_health", health_value);
                 // A hit above 80 sends explode to every other object still tagged "enemy_soldier".
                 // Those within 15 units take 100 each.
-                if (bllet_damage.Damage > 80)
+                if (bullet_damage_script.Damage > 80)
                 {
                     GameObject[] soldiers = GameObject.FindGameObjectsWithTag("enemy_soldier");
 
@@ -340,7 +339,7 @@ public class enemy_controller : MonoBehaviour
                     is_dead = true;
 
                     // After death
-                    anim.GetComponent<Animation>()[animations[6]].speed = 0.8f;
+                    anim[animations[6]].speed = 0.8f;
                     anim.CrossFade(animations[6], 0.01f);
                     current_animation = animations[6];
 
