@@ -25,7 +25,7 @@ public class enemy_movement_static : MonoBehaviour, enemy_movement2
     string current_state_name = string.Empty;
     bool waiting_end_state;
     bool wait_for_anim_start;
-    bool is_chukanna;
+    bool has_reacted;
     bool is_hitted;
 
 
@@ -125,10 +125,10 @@ public class enemy_movement_static : MonoBehaviour, enemy_movement2
             else if (current_state_name == states[1])
             {
                 anim_controller.SetBool("being_hit", false);
-                // is_chukanna lets the reaction play only once.
-                if (!is_chukanna)
+                // has_reacted lets the reaction play only once.
+                if (!has_reacted)
                 {
-                    is_chukanna = true;
+                    has_reacted = true;
                     anim_controller.SetBool("being_react", true);
                     // Random.Range(0, 3) returns 0, 1 or 2, so reaction 1 is picked one time in
                     // three.
@@ -151,7 +151,7 @@ public class enemy_movement_static : MonoBehaviour, enemy_movement2
 
                 // Disabling this component stops its Update, so control passes fully to the
                 // attacker.
-                GetComponent<enemy_movement_static>().enabled = false;
+                enabled = false;
 
 
                 if (GetComponent<enemy_attacking_static>() != null)
@@ -166,7 +166,7 @@ public class enemy_movement_static : MonoBehaviour, enemy_movement2
                 anim_controller.SetFloat("mover_speed", 0.2f);
                 anim_controller.SetBool("being_hit", false);
 
-                GetComponent<enemy_movement_static>().enabled = false;
+                enabled = false;
 
                 if (GetComponent<enemy_attacking_static>() != null)
                 {
@@ -262,9 +262,9 @@ public class enemy_movement_static : MonoBehaviour, enemy_movement2
         {
             is_normal_moving = false;
             // Start reacting animation
-            if (!is_chukanna)
+            if (!has_reacted)
             {
-                is_chukanna = true;
+                has_reacted = true;
                 anim_controller.SetBool("being_react", true);
                 if (Random.Range(0, 3) == 1)
                 {
@@ -283,7 +283,7 @@ public class enemy_movement_static : MonoBehaviour, enemy_movement2
 
         // The handover runs in this same call whether or not a reaction started.
         anim_controller.SetBool("being_hit", false);
-        GetComponent<enemy_movement_static>().enabled = false;
+        enabled = false;
         if (GetComponent<enemy_attacking_static>() != null)
         {
             GetComponent<enemy_attacking_static>().enabled = true;
