@@ -18,7 +18,7 @@ public class ads_calling : MonoBehaviour
 	private int ads_started_with;
 	private string[] selected_formation;
 
-	private GameObject is_double_coins;
+	private GameObject reward_source;
 
 
 	private string[] formation_1=new string[]{"ShowInterstitial_Fb","ShowInterstitial_Applovin","show_untiy_ad","show_CB_ins","PlayAd_adcolony","ShowFill_Fb","show_CB_home"};
@@ -35,7 +35,7 @@ public class ads_calling : MonoBehaviour
 	private unity_ads_calling unity_script;
 	private ad_colony_implementation ad_colony_script;
 
-	private int debig_rotae_ad;
+	private int debug_ad_index;
 
 	private string debugging_text=string.Empty;
 	void Start () 
@@ -155,32 +155,32 @@ public class ads_calling : MonoBehaviour
 	/// </summary>
 	public bool is_reward_avail()
 	{
-		bool temp=false;
+		bool available=false;
 
 		if(CB_script.is_reward_avail())
 		{
-			temp=true;
+			available=true;
 		}
 		else if(unity_script.is_ad_available())
 		{
-			temp=true;
+			available=true;
 		}
 		else if(ad_colony_implementation.is_reward_ad_loaded())
 		{
-			temp=true;
+			available=true;
 		}
 		else
 		{
-			temp=false;
+			available=false;
 		}
-		return temp;
+		return available;
 	}
 
-	public void show_reward(GameObject temp)
+	public void show_reward(GameObject source)
 	{
 		// Remembered so ad_the_reward can pay out only when the triggering object is tagged
 		// "double_coins".
-		is_double_coins=temp;
+		reward_source=source;
 	
 		if(CB_script.is_reward_avail())
 		{
@@ -198,12 +198,12 @@ public class ads_calling : MonoBehaviour
 	
 	public void ad_the_reward()
 	{
-		if(is_double_coins==null)
+		if(reward_source==null)
 			return;
 
 
 		
-		if(is_double_coins.tag=="double_coins")
+		if(reward_source.tag=="double_coins")
 		{
 			ingameGUI_script=FindObjectOfType(typeof(InGameGUI)) as InGameGUI;
 			if(ingameGUI_script!=null)
@@ -216,17 +216,17 @@ public class ads_calling : MonoBehaviour
 	public void debug_rotate_ad()
 	{
 		// Cycles indexes 0 to 3 only, so the last three entries are never reached here.
-		this.gameObject.SendMessage(formation_1[debig_rotae_ad]);
-		debig_rotae_ad++;
-		if(debig_rotae_ad>3)
+		this.gameObject.SendMessage(formation_1[debug_ad_index]);
+		debug_ad_index++;
+		if(debug_ad_index>3)
 		{
-			debig_rotae_ad=0;
+			debug_ad_index=0;
 		}
 	}
 
-	public void yes_consent(int temp)
+	public void yes_consent(int answer)
 	{
-		if(temp==1)
+		if(answer==1)
 		{
 			// The storage permission is requested only when consent is given.
 			AndroidRuntimePermissions.RequestPermission ("android.permission.WRITE_EXTERNAL_STORAGE");
@@ -234,7 +234,7 @@ public class ads_calling : MonoBehaviour
 		
 		
 		// AdColony is configured only after an answer, whichever answer it is.
-		ad_colony_script.ConfigureAdcolonyAds(temp);
+		ad_colony_script.ConfigureAdcolonyAds(answer);
 		dialog.SetActive(false);
 	}
 }

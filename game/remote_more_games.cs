@@ -213,8 +213,7 @@ public class remote_more_games : MonoBehaviour {
 			}
 			// The integer maximum is exclusive, so i is 1, 2 or 3.
 			int i=Random.Range(1,4);
-			string temp=account_string+ i.ToString()+".html";
-			serverUrl=temp;
+			serverUrl=account_string+ i.ToString()+".html";
 			StopCoroutine("WaitForRequest");
 			MoreApps();
 		}
